@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlayerParticles : MonoBehaviour {
+
+	public ParticleSystem weaponCrateCollected;
+	public ParticleSystem debrisCollected;
+	public ParticleSystem deathParticle;
+}
