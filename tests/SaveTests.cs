@@ -12,7 +12,7 @@ public class SaveTests : IDisposable
 
     public SaveTests()
     {
-        Application.persistentDataPath = folder;
+        Host.saveFolder = folder;
         ES2Init.Init();
     }
 
