@@ -70,6 +70,15 @@ public static class Phone
 		return alpha;
 	}
 
+	/// <summary>
+	/// Where a thing stands as the ship's own angle would read there.
+	/// </summary>
+	static string Angle(Vector3 p)
+	{
+		float degrees = Mathf.Atan2(-p.x, p.y) * Mathf.Rad2Deg;
+		return (degrees < 0 ? degrees + 360 : degrees).ToString("F1", CultureInfo.InvariantCulture);
+	}
+
 	static string Seen(Component c) { return c.name + (Alpha(c) < 1 ? " (dimmed)" : ""); }
 
 	public static string Screen()
@@ -78,6 +87,10 @@ public static class Phone
 		Player player = Host.FindAll<Player>().FirstOrDefault();
 		if (player != null)
 			s.AppendLine("Ship at " + player.transform.eulerAngles.z.ToString("F1", CultureInfo.InvariantCulture) + " deg" + (player.body.gameObject.activeSelf ? "" : " (gone)"));
+		foreach (Transform crate in Host.FindAll<Transform>().Where(t => t.CompareTag("Crate")))
+			s.AppendLine(crate.name + " at " + Angle(crate.position) + " deg, " + crate.position.magnitude.ToString("F1", CultureInfo.InvariantCulture) + " out");
+		int enemies = Host.FindAll<EnemyStatus>().Count(e => e.mainEnemyModule);
+		if (enemies > 0) s.AppendLine(enemies + " enemies in sight");
 		foreach (Text text in Host.FindAll<Text>().Where(t => t.enabled && Alpha(t) > 0 && t.text != ""))
 			s.AppendLine("  " + Seen(text) + ": " + text.text);
 		string[] images = Host.FindAll<Image>().Where(i => i.enabled && Alpha(i) > 0 && i.GetComponent<Button>() == null).Select(Seen).ToArray();

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// The engine's part: the loader and the main scene, built in code from the game's own classes as
 /// Unity's scene files would hold them, with blank placeholder art. Prefabs stand under an inactive
 /// holder, so they never wake; their clones do. The planet sits at the origin, the ship circles it
-/// at radius 7 with its sight at 9, and enemies come in from spawners at radius 45.
+/// at radius 7 with its sight at 9, and enemies come in from spawners at radius 40.
 /// </summary>
 public static class Scenes
 {
@@ -207,7 +207,7 @@ public static class Scenes
 		SpawnSystem spawn = Make("SpawnSystem", map.transform).AddComponent<SpawnSystem>();
 		spawn.enabled = false;
 		spawn.spawners = Enumerable.Range(0, 8).Select(i => Make("Spawner " + (i + 1), map.transform,
-			45 * Mathf.Atan2(0, 1) + 45 * (float)Math.Cos(i * Math.PI / 4), 45 * (float)Math.Sin(i * Math.PI / 4)).transform).ToArray();
+			40 * (float)Math.Cos(i * Math.PI / 4), 40 * (float)Math.Sin(i * Math.PI / 4)).transform).ToArray();
 		spawn.enemiesList = new[]
 		{
 			Spawnable(EnemyID.kitowiec, 5, 1, 8, 0, 0),
@@ -239,7 +239,7 @@ public static class Scenes
 		shooting.enabled = false;
 		PlayerController controller = root.AddComponent<PlayerController>();
 		controller.enabled = false;
-		controller.movingSpeed = 1.5f;
+		controller.movingSpeed = 0.5f;
 		controller.cogSpeedMod = 2;
 		PlayerStatus status = root.AddComponent<PlayerStatus>();
 		PlayerParticles particles = root.AddComponent<PlayerParticles>();
@@ -329,9 +329,9 @@ public static class Scenes
 		manager.maintainBalance = true;
 		manager.maxRatio = 2;
 		GameObject ring = Make("Flocks", root.transform);
-		ring.AddComponent<FlockRotator>().speed = 10;
+		ring.AddComponent<FlockRotator>().speed = 20;
 		for (int i = 0; i < 6; i++)
-			Make("Flock " + (i + 1), ring.transform, 25 * (float)Math.Cos(i * Math.PI / 3), 25 * (float)Math.Sin(i * Math.PI / 3)).AddComponent<Flock>();
+			Make("Flock " + (i + 1), ring.transform, 22 * (float)Math.Cos(i * Math.PI / 3), 22 * (float)Math.Sin(i * Math.PI / 3)).AddComponent<Flock>();
 		return root;
 	}
 
@@ -441,8 +441,8 @@ public static class Scenes
 		GameObject explosion = ExplosionPrefab("Boss explosion", true);
 		return new[]
 		{
-			Enemy(EnemyID.kitowiec, 20, 10, Boid.boidType.chasingOnSight, rewards, debris, null),
-			Enemy(EnemyID.kitowiec_veteran, 30, 15, Boid.boidType.alwaysChasing, rewards, debris, null),
+			Enemy(EnemyID.kitowiec, 20, 10, Boid.boidType.alwaysChasing, rewards, debris, null),
+			Enemy(EnemyID.kitowiec_veteran, 30, 15, Boid.boidType.chasingOnSight, rewards, debris, null),
 			Shooter(Enemy(EnemyID.kitowiec_canoneer, 20, 20, Boid.boidType.chasingOnSight, rewards, debris, null), EnemyProjectileID.kitowiecProjectile, new Vector2(2, 4)),
 			Shooter(Enemy(EnemyID.abra, 30, 25, Boid.boidType.notChasing, rewards, debris, null), EnemyProjectileID.abraProjectile, new Vector2(2, 4)),
 			Armored(Enemy(EnemyID.kitowiec_armor, 40, 40, Boid.boidType.alwaysChasing, rewards, debris, null)),
@@ -466,12 +466,12 @@ public static class Scenes
 		Boid boid = go.AddComponent<Boid>();
 		boid.type = type;
 		boid.randomForcePower = 2;
-		boid.cohesionRate = 0.1f;
+		boid.cohesionRate = 0.2f;
 		boid.cohesionRange = 3;
 		boid.separationRate = 1;
 		boid.separationRange = 2;
-		boid.minSpeed = 2;
-		boid.maxSpeed = 6;
+		boid.minSpeed = 3;
+		boid.maxSpeed = 8;
 		boid.agility = 2;
 		go.AddComponent<FlashingSprites>();
 		SpriteRenderer art = Art("Sprite", go.transform);

@@ -31,8 +31,6 @@ public class CustomizableWeapon : MonoBehaviour {
 	void Start ()
 	{
 		playerShooting = Overseer.overseer.player.pShooting;
-		// Reports this weapon's damage to the weapon manager when the weapon starts.
-		Overseer.overseer.weaponManager.currentWeaponDamage = damage;
 	}
 
 	void Update ()

@@ -49,6 +49,7 @@ public class Score : MonoBehaviour
         {
             floatingTextPool.DisplayText(TextID.score, multiKillDisplayDuration, floatingTextSpeed, amount.ToString(), destroyedObject.position);
         }
+        MultiKill(destroyedObject.position);
     }
 
     public void WeaponCratePicked(int amount, Transform pickedObject, float speed)
