@@ -291,7 +291,10 @@ public static class Scenes
 
 	static GameObject ExplosionPrefab(string name, bool cleaned)
 	{
-		GameObject explosion = Particles(name, prefabs, 1).gameObject;
+		ParticleSystem particles = Particles(name, prefabs, 1);
+		// The one-shot explosions are instantiated and play by themselves; the pooled one is played.
+		particles.playOnAwake = cleaned;
+		GameObject explosion = particles.gameObject;
 		explosion.AddComponent<RotateTowardsCenterOnEnable>();
 		if (cleaned) explosion.AddComponent<Cleaner>().duration = 2;
 		return explosion;
@@ -329,7 +332,7 @@ public static class Scenes
 		manager.maintainBalance = true;
 		manager.maxRatio = 2;
 		GameObject ring = Make("Flocks", root.transform);
-		ring.AddComponent<FlockRotator>().speed = 20;
+		ring.AddComponent<FlockRotator>().speed = 5;
 		for (int i = 0; i < 6; i++)
 			Make("Flock " + (i + 1), ring.transform, 22 * (float)Math.Cos(i * Math.PI / 3), 22 * (float)Math.Sin(i * Math.PI / 3)).AddComponent<Flock>();
 		return root;
@@ -668,7 +671,12 @@ public static class Scenes
 		gui.watchAdsCanvasGroup = gui.adsPanel.AddComponent<CanvasGroup>();
 		Tapped("Watch ad", gui.adsPanel.transform, gui.WatchAds);
 		gui.rateUsPanel = Panel("Rate us", end.transform);
+		gui.rateUsPanel.AddComponent<CanvasGroup>();
+		GUIFadeAway fade = gui.rateUsPanel.AddComponent<GUIFadeAway>();
+		fade.speed = 2;
+		fade.enabled = false;
 		Label("Rate us text", gui.rateUsPanel.transform, "Enjoying the game? Rate us!");
+		Tapped("Later", gui.rateUsPanel.transform, fade.FadeAway);
 		gui.collectGiftPanel = Panel("Gift", end.transform, false);
 		Tapped("Collect gift", gui.collectGiftPanel.transform, gui.StartGiftSequence);
 		gui.giftCountdownPanel = Panel("Countdown", end.transform, false);
@@ -753,13 +761,9 @@ public static class Scenes
 		MenuWeaponsLoader weaponLoader = weaponList.AddComponent<MenuWeaponsLoader>();
 		weaponLoader.templatePrefab = WeaponRowPrefab();
 		weaponLoader.minActiveWeaponsLimit = 5;
-		weaponLoader.weaponWarning = Panel("Warning", weapons.transform, false);
-		weaponLoader.weaponWarning.AddComponent<CanvasGroup>();
-		GUIFadeAway fade = weaponLoader.weaponWarning.AddComponent<GUIFadeAway>();
-		fade.speed = 2;
-		fade.enabled = false;
-		Label("Warning text", weaponLoader.weaponWarning.transform, "Keep at least 5 weapons active");
-		Tapped("OK", weaponLoader.weaponWarning.transform, fade.FadeAway);
+		GameObject warning = weaponLoader.weaponWarning = Panel("Warning", weapons.transform, false);
+		Label("Warning text", warning.transform, "Keep at least 5 weapons active");
+		Tapped("OK", warning.transform, () => warning.SetActive(false));
 
 		Panel("Skin list", skins.transform).AddComponent<MenuSkinsLoader>().templatePrefab = SkinRowPrefab();
 

@@ -67,6 +67,8 @@ namespace UnityEngine
 			time = fixedTime = 0; frame = 0;
 			currentScene = pendingScene = null;
 			tilt = Vector3.zero; touchCount = 0;
+			// A new launch starts at full volume.
+			AudioListener.volume = 1;
 			saveFolder = folder;
 			Directory.CreateDirectory(folder);
 		}
@@ -191,6 +193,7 @@ namespace UnityEngine
 			foreach (GameObject go in Subtree(root))
 				foreach (Component c in go.components.ToArray())
 					if (c is MonoBehaviour b) Sync(b);
+					else if (c is ParticleSystem p) p.Wake();
 		}
 
 		internal static List<GameObject> Subtree(GameObject root)

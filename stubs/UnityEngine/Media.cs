@@ -10,9 +10,25 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material material;
+		Material current;
+		// As in Unity, a destroyed renderer throws when its material is touched.
+		public Material material
+		{
+			get { return Live().current; }
+			set { Live().current = value; }
+		}
+		Renderer Live()
+		{
+			if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+			return this;
+		}
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class SpriteRenderer : Renderer
@@ -41,8 +57,18 @@ namespace UnityEngine
 		public int playCount;
 		float playedAt = float.NegativeInfinity;
 
+		// As in Unity, a system that plays on awake starts whenever its object becomes active (off
+		// unless the scene sets it, where Unity's default is on).
+		public bool playOnAwake;
+		bool wasActive;
+
 		public bool isPlaying { get { return Time.time < playedAt + duration; } }
 		public void Play() { playedAt = Time.time; playCount++; }
+		internal void Wake()
+		{
+			if (playOnAwake && gameObject.activeInHierarchy && !wasActive) Play();
+			wasActive = gameObject.activeInHierarchy;
+		}
 		public void Stop() { playedAt = float.NegativeInfinity; }
 	}
 
