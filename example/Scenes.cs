@@ -816,13 +816,22 @@ public static class Scenes
 		return panel;
 	}
 
-	static GameObject WeaponRowPrefab()
+	/// <summary>
+	/// A list row: dimmed through its group, its height laid out from its width.
+	/// </summary>
+	static GameObject Row(string name, float height)
 	{
-		GameObject row = Prefab("Weapon row", true);
-		((RectTransform)row.transform).sizeDelta = new Vector2(900, 200);
-		WeaponTemplate template = row.AddComponent<WeaponTemplate>();
+		GameObject row = Prefab(name, true);
+		((RectTransform)row.transform).sizeDelta = new Vector2(900, height);
 		row.AddComponent<CanvasGroup>();
 		row.AddComponent<LayoutElement>();
+		return row;
+	}
+
+	static GameObject WeaponRowPrefab()
+	{
+		GameObject row = Row("Weapon row", 200);
+		WeaponTemplate template = row.AddComponent<WeaponTemplate>();
 		Transform t = row.transform;
 		template.weaponName = Label("Name", t);
 		template.description = Label("Description", t);
@@ -840,11 +849,8 @@ public static class Scenes
 
 	static GameObject SkinRowPrefab()
 	{
-		GameObject row = Prefab("Skin row", true);
-		((RectTransform)row.transform).sizeDelta = new Vector2(900, 300);
+		GameObject row = Row("Skin row", 300);
 		SkinTemplate template = row.AddComponent<SkinTemplate>();
-		row.AddComponent<CanvasGroup>();
-		row.AddComponent<LayoutElement>();
 		Transform t = row.transform;
 		template.skinName = Label("Name", t);
 		template.description = Label("Description", t);
