@@ -54,7 +54,6 @@ public static class Scenes
 		overseer.scorePrefab = ScorePrefab();
 		overseer.vfxManagerPrefab = Prefab("VfxManager");
 		overseer.vfxManagerPrefab.AddComponent<VfxManager>().droneExplosionPrefab = ExplosionPrefab("Drone explosion", false);
-		overseer.floatingTextPoolPrefab = null;
 		overseer.menuGuiPrefab = MenuPrefab();
 		overseer.weaponManagerPrefab = Prefab("WeaponManager");
 		overseer.weaponManagerPrefab.AddComponent<WeaponManager>().weapons = new Weapon[0];
