@@ -245,7 +245,7 @@ public static class Scenes
 
 		GameObject body = Make("Body", root.transform, 0, 7);
 		body.tag = "Player";
-		body.AddComponent<Rigidbody2D>().isKinematic = true;
+		body.AddComponent<Rigidbody2D>();
 		body.AddComponent<CircleCollider2D>().radius = 1;
 		GameObject skin = SkinPrefab("Starting skin", body.transform);
 		player.body = body.transform;

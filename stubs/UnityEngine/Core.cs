@@ -72,7 +72,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeFlag = true, keep;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -194,8 +193,6 @@ namespace UnityEngine
 				if (this is MonoBehaviour b) Host.Sync(b);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
 	}
 
 	/// <summary>
@@ -228,8 +225,6 @@ namespace UnityEngine
 			Host.Resume(new Host.Call(this, routine));
 			return new Coroutine();
 		}
-
-		public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
 	public sealed class Coroutine { }
@@ -250,7 +245,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>
@@ -351,7 +345,6 @@ namespace UnityEngine
 	{
 		public static float time { get { return Host.time; } }
 		public static float deltaTime { get { return Host.deltaTime; } }
-		public static float fixedDeltaTime { get { return Host.fixedStep; } }
 	}
 
 	public static class Input

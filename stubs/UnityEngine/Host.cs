@@ -302,7 +302,6 @@ namespace UnityEngine
 			GameObject go = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes);
 			go.activeFlag = source.activeFlag;
 			go.tag = source.tag;
-			go.layer = source.layer;
 			map[source] = go;
 			map[source.transform] = go.transform;
 			if (parent != null) go.transform.SetParentRaw(parent);

@@ -69,14 +69,12 @@ namespace UnityEngine
 			if (playOnAwake && gameObject.activeInHierarchy && !wasActive) Play();
 			wasActive = gameObject.activeInHierarchy;
 		}
-		public void Stop() { playedAt = float.NegativeInfinity; }
 	}
 
 	// Nothing is heard: the host reads playCount. As in Unity, a disabled or inactive source does not play.
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public AudioClip clip;
 		public int playCount;
 
 		public void Play()

@@ -9,12 +9,10 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public bool isKinematic;
 	}
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger = true;
 		public Vector2 offset;
 	}
 

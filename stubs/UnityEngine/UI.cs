@@ -35,13 +35,11 @@ namespace UnityEngine.UI
 	{
 		public string text = "";
 		public int fontSize = 14;
-		public Color color = Color.white;
 	}
 
 	public class Image : Behaviour
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 		Sprite over;
 
 		// As in Unity, reads back the sprite shown: the override if set, else sprite.
@@ -94,6 +92,6 @@ namespace UnityEngine.UI
 
 	public class LayoutElement : Behaviour
 	{
-		public float minWidth = -1, minHeight = -1;
+		public float minHeight = -1;
 	}
 }
