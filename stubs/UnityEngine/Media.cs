@@ -10,20 +10,24 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
+		public string sortingLayerName = "Default";
+		public int sortingOrder;
 		Material current;
-		// As in Unity, a destroyed renderer throws when its material is touched.
+
+		/// <summary>
+		/// As in Unity, a destroyed renderer throws when its material is touched.
+		/// </summary>
 		public Material material
 		{
 			get { return Live().current; }
 			set { Live().current = value; }
 		}
+
 		Renderer Live()
 		{
 			if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
 			return this;
 		}
-		public string sortingLayerName = "Default";
-		public int sortingOrder;
 	}
 
 	public class MissingReferenceException : Exception
@@ -46,7 +50,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material() { }
 		public Material(string name) { this.name = name; }
 	}
 
