@@ -580,7 +580,10 @@ public static class Scenes
 			return go;
 		}
 		go.tag = "PlayerProjectile";
-		go.AddComponent<CircleCollider2D>().radius = rays.Contains(id) ? 1 : 0.3f;
+		CircleCollider2D hit = go.AddComponent<CircleCollider2D>();
+		hit.radius = rays.Contains(id) ? 11 : 0.3f;
+		// A ray's collider is its beam: it reaches 22 outward along the shot while it lives.
+		if (rays.Contains(id)) hit.offset = new Vector2(0, 11);
 		PlayerProjectile projectile = go.AddComponent<PlayerProjectile>();
 		projectile.piercing = piercing.Contains(id) || rays.Contains(id);
 		projectile.hitParticle = Particles("Hit", go.transform, 0.3f);

@@ -10,6 +10,8 @@ public class BossWeaponStatus : EnemyStatus
 
     public void EnablePart()
     {
+        // A part shot off was deactivated by its death, so it is brought back first.
+        gameObject.SetActive(true);
         ChangeWeaponState(true);
     }
 
@@ -30,8 +32,7 @@ public class BossWeaponStatus : EnemyStatus
             assaultRifle = GetComponent<AssaultRifle>();
         }
         
-        // Only the collider, the weapon and the sprites under rootBone are toggled; the GameObject
-        // itself stays active.
+        // Only the collider, the weapon and the sprites under rootBone are toggled here.
         col2D.enabled = weaponEnabled;
         assaultRifle.enabled = weaponEnabled;
 

@@ -68,8 +68,7 @@ public class Flock : MonoBehaviour {
 	void ReassignBoid(Flock newOwner)
 	{
 		// The last boid in the list is the one that moves.
-		newOwner.AssignNewBoid (boids [boids.Count - 1]);
-		boids.RemoveAt(boids.Count-1);
+		boids [boids.Count - 1].AssignToFlock (newOwner);
 		if (fm.debug)
 			Debug.Log ("Reassigning boid from " + gameObject.name + " to " + newOwner.name);
 	}

@@ -4,10 +4,11 @@ public class PlayerRayProjectile : MonoBehaviour {
 
 	float timer;
 
-	void Awake ()
+	void OnEnable ()
 	{
-		// The collider switches off 0.1 s after Awake.
+		// The collider is armed on each enable and switches off 0.1 s later.
 		timer = Time.time + 0.1f;
+		GetComponent<Collider2D>().enabled = true;
 	}
 
 	void FixedUpdate ()

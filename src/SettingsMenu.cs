@@ -44,6 +44,8 @@ public class SettingsMenu : MonoBehaviour
         else
         {
             settingsData = new SettingsData();
+            soundVolume = settingsData.sound;
+            musicVolume = settingsData.music;
             // With no saved file, the labels show the sliders' scene values without applying them
             // to audio.
             musicVolumeText.text = musicVolumeSlider.value.ToString();

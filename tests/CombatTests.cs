@@ -70,7 +70,7 @@ public class CombatTests : Play
 	}
 
 	[Fact]
-	public void PiercingGoOnExplosivesHurtAllInReachRaysStopHitting()
+	public void PiercingGoOnExplosivesHurtAllInReachRaysStopHittingAndHitAgainWhenReused()
 	{
 		PlayWithWeapon();
 		for (int i = 0; i < 60 && Enemies().Count < 6; i++) Phone.Wait(0.5f);
@@ -97,6 +97,12 @@ public class CombatTests : Play
 		// the idle one bursts after its time, 3 from the last
 		Phone.Wait(0.8f);
 		Assert.False(idle.gameObject.activeSelf || e[5].gameObject.activeSelf);
+		// the ray, handed out again by the pool, hits an enemy in its beam
+		ray.gameObject.SetActive(false);
+		Place(e[0].transform, -45, 50);
+		Assert.Same(ray.transform, Place(pools.GetObject(PlayerProjectileID.royalRayProjectile), -45, 40));
+		Phone.Wait(0.05f);
+		Assert.False(e[0].gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -167,19 +173,23 @@ public class CombatTests : Play
 		Launch();
 		Flock[] f = game.flockingManager.flocks;
 		Assert.Equal(new[] { f[1], f[5] }, f[0].neighbourFlocks.OrderBy(n => n.name));
-		System.Func<int, Boid[]> boids = n => Enumerable.Range(0, n).Select(i => new GameObject().AddComponent<Boid>()).ToArray();
+		System.Action<Flock, int> boids = (flock, n) => { for (int i = 0; i < n; i++) new GameObject().AddComponent<Boid>().AssignToFlock(flock); };
 		System.Func<int[]> counts = () => f.Select(x => x.boids.Count).ToArray();
 		// 9 against none and 4: one to the empty one, as 8 / 4 is not over the ratio of 2; then 8 / 1 is
-		f[0].boids.AddRange(boids(9));
-		f[5].boids.AddRange(boids(4));
+		boids(f[0], 9);
+		boids(f[5], 4);
 		f[0].BalanceCheck();
 		Assert.Equal(new[] { 8, 1, 0, 0, 0, 4 }, counts());
+		Boid passed = f[1].boids[0];
 		f[0].BalanceCheck();
 		Assert.Equal(new[] { 7, 2, 0, 0, 0, 4 }, counts());
 		// at the minimum of 3, none goes
-		f[2].boids.AddRange(boids(3));
+		boids(f[2], 3);
 		f[2].BalanceCheck();
 		Assert.Equal(new[] { 7, 2, 3, 0, 0, 4 }, counts());
+		// the boid passed on is its new flock's own: dead, it leaves that flock's list
+		passed.Deactivate();
+		Assert.DoesNotContain(f, x => x.boids.Contains(passed));
 	}
 
 	[Fact]
@@ -260,12 +270,17 @@ public class CombatTests : Play
 		Transition(animator, 0.4f);
 		Transition(animator, 0.6f);
 		Assert.Equal((false, 3), (armour.invincibilityFlag, muzzle.playCount));
-		// a boss body turns its parts' colliders and rifles back on
+		// a boss body, reused after losing a cannon, brings its parts back with colliders and rifles on
 		GameObject boss = pools.GetObject(EnemyID.boss_uno).gameObject;
-		Behaviour[] parts = boss.GetComponentsInChildren<BossWeaponStatus>().SelectMany(p => new Behaviour[] { p.GetComponent<Collider2D>(), p.GetComponent<AssaultRifle>() }).ToArray();
+		BossWeaponStatus[] cannons = boss.GetComponentsInChildren<BossWeaponStatus>();
+		Behaviour[] parts = cannons.SelectMany(p => new Behaviour[] { p.GetComponent<Collider2D>(), p.GetComponent<AssaultRifle>() }).ToArray();
+		game.weaponManager.currentWeaponDamage = 1000;
+		cannons[0].ReceiveDamage();
+		Assert.False(cannons[0].gameObject.activeSelf);
 		boss.SetActive(false);
 		Assert.DoesNotContain(parts, p => p.enabled);
 		boss.SetActive(true);
+		Assert.All(cannons, p => Assert.True(p.gameObject.activeSelf));
 		Assert.All(parts, p => Assert.True(p.enabled));
 	}
 }

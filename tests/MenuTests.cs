@@ -108,7 +108,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void SettingsWithoutASavedFileShowTheSceneValues()
+	public void SettingsWithoutASavedFileShowTheSceneValuesAndSaveTheDefaults()
 	{
 		Launch();
 		Open("Settings");
@@ -116,6 +116,14 @@ public class MenuTests : Play
 		Assert.Contains("Sound value: 1", screen);
 		Assert.Contains("Music value: 0.5", screen);
 		// Nothing applied but SetVolume's music level, from the SfxManager.
+		Assert.Equal((1f, 0.5f), (AudioListener.volume, game.sfxmanager.ambientMusic.volume));
+		// Apply after changing only Clamp saves the default volumes, which come back
+		Run("slide Clamp 0.5", "tap Apply");
+		Launch();
+		Open("Settings");
+		screen = Phone.Screen();
+		Assert.Contains("Sound value: 1", screen);
+		Assert.Contains("Music value: 0.5", screen);
 		Assert.Equal((1f, 0.5f), (AudioListener.volume, game.sfxmanager.ambientMusic.volume));
 	}
 
