@@ -36,8 +36,9 @@ public class AssaultRifle : MonoBehaviour
 
 	void OnEnable()
 	{
-	// After every enable, the first shot waits a random reload pause.
+	// After every enable, the first burst waits a random reload pause.
 	reloadTimer = Time.time + UnityEngine.Random.Range (reloadDuration.x, reloadDuration.y);
+	projectilesLeft = projectilesPerBurst;
 	}
 
 	void Update ()

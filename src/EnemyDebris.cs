@@ -30,13 +30,13 @@ public class EnemyDebris : MonoBehaviour
 	{
 		// Speed here is |vx|+|vy|. Below shrinkAt the piece shrinks by shrinkingRate per second.
 		// For example, from scale 1 at rate 2 it falls below 0.2 after 0.4 s, and is then
-		// disabled.
+		// destroyed.
 		if (Mathf.Abs(rigidBody.velocity.x) + Mathf.Abs(rigidBody.velocity.y) < shrinkAt)
 		{
 			transform.localScale -= Vector3.one*shrinkingRate*Time.deltaTime;
 			if (transform.localScale.x < minScale)
 			{
-				gameObject.SetActive(false);
+				Destroy(gameObject);
 			}
 		}
 	}

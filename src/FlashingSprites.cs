@@ -23,9 +23,8 @@ public class FlashingSprites : MonoBehaviour {
 	{
 		if (Time.time > timer) {
 		
-			// The cached renderers are refreshed when the first one has been destroyed. At least
-			// one renderer is required.
-			if (sprites [0] == null) {
+			// The cached renderers are refreshed when any of them has been destroyed.
+			if (System.Array.Exists (sprites, s => s == null)) {
 				UpdateSprites ();
 			}
 
@@ -68,7 +67,9 @@ public class FlashingSprites : MonoBehaviour {
 		timer = Time.time + Overseer.overseer.flashing.flashDuration;
 
 		for (int p = 0; p < sprites.Length; p++) {
-			sprites [p].material = Overseer.overseer.flashing.colorMaterial;
+			// Renderers may have been destroyed, so null ones are skipped here.
+			if (sprites[p])
+				sprites [p].material = Overseer.overseer.flashing.colorMaterial;
 		}
 		
 	}

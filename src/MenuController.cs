@@ -30,7 +30,7 @@ public class MenuController : MonoBehaviour {
 
 	 /// <summary>
 	 /// Must be called before SetDestination. Right gives -1, so the new panel starts one screen to
-	 /// the left.
+	 /// the right.
 	 /// </summary>
 	 public void SetDirection (bool rotateRight)
 	 {
@@ -49,7 +49,7 @@ public class MenuController : MonoBehaviour {
 	 	previousPanel = selectedPanel;
 	 	selectedPanel = selPanel;
 	 	// Places the new panel one screen width off, on the side it enters from.
-	 	selPanel.transform.position = new Vector3(Screen.width * rotation, 0f);
+	 	selPanel.transform.position = new Vector3(-Screen.width * rotation, 0f);
 	 	selPanel.gameObject.SetActive(true);
 	 	enabled = true;
 	 	menuInMotion = true;

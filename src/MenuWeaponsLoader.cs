@@ -63,12 +63,12 @@ public class MenuWeaponsLoader : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns false and shows the warning when 5 or fewer weapons are active, so the caller leaves
-	/// the weapon on.
+	/// Returns false and shows the warning when minActiveWeaponsLimit or fewer weapons are active,
+	/// so the caller leaves the weapon on.
 	/// </summary>
 	public bool DisableWeaponCheck ()
 	{
-		if (ObjectsDB.instance.GetActiveWeaponsCount() <= 5) 
+		if (ObjectsDB.instance.GetActiveWeaponsCount() <= minActiveWeaponsLimit) 
 		{
 			weaponWarning.gameObject.SetActive(true);
 			return false;

@@ -24,9 +24,8 @@ public class RandomItem
 
         // ChanceScale will have summed up values of all the percerntages
         float[] chanceScale = new float[availableItems.Length];
-        // The first chance is counted even when that item is unavailable, but the item is returned
-        // only if it is available.
-        chanceScale[0] = availableItems[0].chance;
+        // An unavailable first item adds nothing, as the others don't.
+        chanceScale[0] = availableItems[0].available ? availableItems[0].chance : 0;
 
         //Prepare np the summed up array based on all of the chances of the elements being available
         for (int i = 1; i < chanceScale.Length; i++)

@@ -41,6 +41,7 @@ public class RewardMachine : MonoBehaviour {
 			rewardName.text = "NO MOAR ITEMS TO UNLOCK! SRY :c";
 			rewardImage.sprite = theSprite;
 			GameData.instance.ChangeMoneyBalance(rewardCost);
+			cash.text = GameData.instance.GetMoney().ToString();
 		}
 		// Unlock stuff
 		else if (skinRewardChance > 0 && weaponRewardChance > 0 && Random.Range(0, (skinRewardChance+weaponRewardChance)) < skinRewardChance || weaponRewardChance == 0) 

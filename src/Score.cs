@@ -81,8 +81,8 @@ public class Score : MonoBehaviour
                 if (lastKillMessage == num)
                 {
                     // Steps to another message so the same one is not shown twice in a row. With 8
-                    // messages, num 7 becomes (8 % 4) + 4 = 4.
-                    num = ((num + 1) % (killMessages.Length - 4)) + 4;
+                    // messages, num 7 becomes (4 % 4) + 4 = 4.
+                    num = ((num - 3) % (killMessages.Length - 4)) + 4;
                 }
                 floatingTextPool.DisplayText(TextID.multiKill, multiKillDisplayDuration, floatingTextSpeed, killMessages[num], enemyPosition);
                 lastKillMessage = num;

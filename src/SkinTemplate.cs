@@ -20,7 +20,7 @@ public class SkinTemplate : MonoBehaviour {
 		SkinState state = ObjectsDB.instance.GetSkinState(sso.skinID);
 
 		skinID = sso.skinID;
-		skinName.text = sso.name;
+		skinName.text = sso.skinName;
 		description.text = sso.description;
 		image.sprite = sso.skinImage;
 		selected = state.selected;

@@ -121,9 +121,10 @@ public class SpawnSystem : MonoBehaviour {
 			// still qualifies, which raises its pick chance.
 			if((availableEnemyPoints[waveNumber] > enemiesList[i].pointOccurrence.x && availableEnemyPoints[waveNumber] < enemiesList[i].pointOccurrence.y)){
 				availableEnemies.Add(enemiesList[i]);
-				// Counters are made once per type and kept across waves.
+				// Counters are made once per type and kept across waves; a new type is off
+				// cooldown at once.
 				if(!lastTimeGenerated.ContainsKey(enemiesList[i].codeName)){
-					lastTimeGenerated.Add(enemiesList[i].codeName,-1);
+					lastTimeGenerated.Add(enemiesList[i].codeName,-enemiesList[i].spawnUnitCooldown);
 					currentlyAliveCount.Add(enemiesList[i].codeName,0);
 				}
 			}

@@ -75,8 +75,9 @@ public class CombatTests : Play
 		PlayWithWeapon();
 		for (int i = 0; i < 60 && Enemies().Count < 6; i++) Phone.Wait(0.5f);
 		game.weaponManager.currentWeaponDamage = 1000;
-		// spawned enemies held still
+		// spawned enemies held still, and no more spawned to take a killed one from the pool
 		EnemyStatus[] e = Enemies().Take(6).ToArray();
+		game.spawnSystem.enabled = false;
 		float[] x = { -45, -45, -45, -42, -35, -42 }, y = { 15, 10, -10, -10, -10, -30 };
 		for (int i = 0; i < 6; i++)
 		{
@@ -221,9 +222,10 @@ public class CombatTests : Play
 		Assert.InRange((shot.GetComponent<Rigidbody2D>().velocity / 12 + (Vector2)shot.position.normalized).magnitude, 0, 0.01f);
 		AssaultRifle rifle = Host.FindAll<AssaultRifle>().Single(r => r.shootingParticle.playCount > 0);
 		Assert.True(Vector3.Distance(rifle.transform.position, game.player.sight.position) < 35);
-		// held in range: its next burst is 3 shots
+		// held in range, the burst under way over: its next burst is 3 shots
 		rifle.GetComponent<Boid>().enabled = false;
 		rifle.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+		Phone.Wait(0.5f);
 		int fired = rifle.shootingParticle.playCount;
 		for (int i = 0; i < 50 && rifle.shootingParticle.playCount == fired; i++) Phone.Wait(0.1f);
 		Phone.Wait(0.5f);

@@ -197,9 +197,9 @@ public class KillTests : Play
 		GameObject[] picks = draw(new RandomItem { availableItems = new[] { item(a, 1, true), item(b, 5, false), item(c, 1, true) } });
 		Assert.DoesNotContain(b, picks);
 		Assert.InRange(picks.Count(p => p == a), 160, 240);
-		// An unavailable first item still holds 3 of the 5 on the scale, and they go to the next one.
+		// An unavailable first item holds nothing on the scale either.
 		picks = draw(new RandomItem { availableItems = new[] { item(a, 3, false), item(b, 1, true), item(c, 1, true) } });
-		Assert.InRange(picks.Count(p => p == b), 290, 350);
+		Assert.InRange(picks.Count(p => p == b), 160, 240);
 		Assert.Equal(a, new RandomItem { availableItems = new[] { item(a, 1, false), item(b, 1, false) } }.GetItem());
 	}
 

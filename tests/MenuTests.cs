@@ -198,6 +198,14 @@ public class MenuTests : Play
 		Assert.Same(game.flashing.colorMaterial, art.material);
 		Phone.Wait(0.2f);
 		Assert.Same(game.flashing.defaultMaterial, art.material);
+		// A renderer other than the first (the cog) is destroyed while flashing.
+		flash.CustomFlash(0.1f, true);
+		GameObject.Destroy(Skin().GetComponent<SkinInfo>().playerCog.gameObject);
+		Phone.Wait(0.3f);
+		flash.StopFlashing();
+		Phone.Wait(0.2f);
+		Assert.False(flash.enabled);
+		Assert.Same(game.flashing.defaultMaterial, art.material);
 	}
 
 	[Fact]
