@@ -14,7 +14,7 @@ public class EnemyProjectile : MonoBehaviour
 		// The hit particle moves to the VFX container so it can play where the projectile was
 		// after the projectile is disabled.
 		if (hitParticle != null)
-			hitParticle.transform.parent = ObjectsDB.instance.vfxContainter;
+			hitParticle.transform.parent = ObjectsDB.instance.vfxContainer;
     }
 
 

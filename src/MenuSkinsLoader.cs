@@ -37,7 +37,7 @@ public class MenuSkinsLoader : MonoBehaviour {
 
     void Resize()
     {
-        float temp = 1.0f;
+        float height = 1.0f;
         for (int i = 0; i < list.Count; i++)
         {
             LayoutElement layoutElement = list[i];
@@ -45,13 +45,13 @@ public class MenuSkinsLoader : MonoBehaviour {
             layoutElement.minHeight = width / ratio;
             // Uses the last card's height for all cards, so every card is expected to share one
             // width.
-            temp = width / ratio;
+            height = width / ratio;
         }
 
-        GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ObjectsDB.instance.skins.Length * temp);
+        GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, ObjectsDB.instance.skins.Length * height);
 
         // Moves the list down by its full height, e.g. 4 cards of 90 units give -360.
-        GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x, -ObjectsDB.instance.skins.Length * temp);
+        GetComponent<RectTransform>().position = new Vector3(GetComponent<RectTransform>().position.x, -ObjectsDB.instance.skins.Length * height);
 
     }
 }

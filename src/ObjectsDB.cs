@@ -27,7 +27,7 @@ public class ObjectsDB : MonoBehaviour
     public SkinScriptableObject currentSkinScriptableObject { get { return GetSkinScriptable(currentSkinID); } }
 
     public Transform enemyContainer { get; set; }
-    public Transform vfxContainter { get; set; }
+    public Transform vfxContainer { get; set; }
     public Transform weaponContainer { get; set; }
     public Transform debrisContainer { get; set; }
     public Transform otherObjectsContainer { get; set; }
@@ -308,7 +308,7 @@ public class ObjectsDB : MonoBehaviour
     private void CreateContainers()
     {
         enemyContainer = CreateContainer("Enemy Container");
-        vfxContainter = CreateContainer("VFX Container");
+        vfxContainer = CreateContainer("VFX Container");
         weaponContainer = CreateContainer("Weapon Container");
         debrisContainer = CreateContainer("Debris Container");
         otherObjectsContainer = CreateContainer("Other Objects Container");

@@ -17,19 +17,19 @@ public class PlayerController : MonoBehaviour {
 	/// </summary>
 	void FixedUpdate ()
 	{
-		float threshhold = 0f;
-		float clampSizar = 100f;
-		float emojis = clampSizar*Mathf.Clamp(Mathf.Abs(Input.acceleration.x), -clampSize, clampSize);
-		emojis = Mathf.Pow (emojis, clampPow) / (Mathf.Pow (clampSizar, clampPow) / clampSizar) * speedMod * movingSpeed * Time.deltaTime;
+		float threshold = 0f;
+		float tiltScale = 100f;
+		float turnStep = tiltScale*Mathf.Clamp(Mathf.Abs(Input.acceleration.x), -clampSize, clampSize);
+		turnStep = Mathf.Pow (turnStep, clampPow) / (Mathf.Pow (tiltScale, clampPow) / tiltScale) * speedMod * movingSpeed * Time.deltaTime;
 
 		// Tilting right turns the ship clockwise (negative z), and the step is doubled.
-		if (Input.acceleration.x >= threshhold){
-			threshhold = -emojis*2;
+		if (Input.acceleration.x >= threshold){
+			threshold = -turnStep*2;
 		}
 		else {
-			threshhold = emojis*2;
+			threshold = turnStep*2;
 		}
-		Move(threshhold);
+		Move(threshold);
     }
 
     /// <summary>

@@ -72,16 +72,16 @@ public class SpawnSystem : MonoBehaviour {
 				// interval.
 				spawnTimer = Time.time+Random.Range(timeBetweenSpawn.x,timeBetweenSpawn.y);
 
-				int holder = 0;
+				int pointsTaken = 0;
 				int countTaken = 0;
 				for (int i = 0; i < spawnedEnemies.Count; i++) {
-					holder += spawnedEnemies[i].pointValue;
+					pointsTaken += spawnedEnemies[i].pointValue;
 					countTaken += spawnedEnemies[i].slotValue;
 				}
 
 				// Strictly greater, so spawning goes on at exactly the limit and can go one enemy
 				// past it.
-				if(holder > aliveEnemyPointsLimit[waveNumber] || countTaken > aliveEnemiesCountLimit[waveNumber])
+				if(pointsTaken > aliveEnemyPointsLimit[waveNumber] || countTaken > aliveEnemiesCountLimit[waveNumber])
 					return;
 
 				List<SpawnableEnemy2> tempList = new List<SpawnableEnemy2>();

@@ -16,7 +16,7 @@ public class UnityAds : MonoBehaviour {
 	/// <summary>
 	/// Cooldown between rewarded ads, in minutes.
 	/// </summary>
-	private float timeBeetweenAds = 2.5f;
+	private float timeBetweenAds = 2.5f;
 
 	public bool isAdReady{
 		// True only when a video is loaded and the saved cooldown time has passed.
@@ -41,7 +41,7 @@ public class UnityAds : MonoBehaviour {
 
 			// The cooldown starts when the ad is shown, whatever its result, and is saved at once
 			// so restarting the app does not reset it.
-			DateTime newAdTime = DateTime.Now.AddMinutes(timeBeetweenAds);
+			DateTime newAdTime = DateTime.Now.AddMinutes(timeBetweenAds);
 			adState.nextGift = newAdTime.ToBinary();
 			ES2.Save(adState, adsStateFileName);
 

@@ -14,7 +14,7 @@ public class VfxManager : MonoBehaviour
     {
         // The pool object is created in Start, after ObjectsDB.Awake has made the containers.
         droneExplosion = new GameObject().AddComponent<VfxPool>();
-        droneExplosion.transform.parent = ObjectsDB.instance.vfxContainter;
+        droneExplosion.transform.parent = ObjectsDB.instance.vfxContainer;
         droneExplosion.Initialize(droneExplosionPrefab);
     }
 }
