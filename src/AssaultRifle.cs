@@ -97,7 +97,7 @@ public class AssaultRifle : MonoBehaviour
 
 		// The projectile flies toward the origin. Its rotation is the same inward angle plus 90
 		// degrees, as EnemyStatus uses.
-		pr.GetComponent<Rigidbody2D>().velocity = (Vector2)(-transform.position.normalized * projectileSpeed);
+		pr.GetComponent<Rigidbody2D>().velocity = -transform.position.normalized * projectileSpeed;
 		pr.transform.eulerAngles = new Vector3 (0, 0, (Mathf.Atan2 (-transform.position.y, -transform.position.x) * Mathf.Rad2Deg) + 90);
 
 

@@ -74,10 +74,10 @@ public class Boid : MonoBehaviour {
 		bool targetPlayer = Overseer.overseer.playerStatus.alive;
 
 		if (targetPlayer)
-		    distance = (Vector2)(flock.transform.position - transform.position);
+		    distance = flock.transform.position - transform.position;
 		else
 		{
-			distance = (Vector2)transform.position;
+			distance = transform.position;
 
 			if (Mathf.Abs(transform.position.x) > disableRange || Mathf.Abs (transform.position.y) > disableRange)
 			{
@@ -99,7 +99,7 @@ public class Boid : MonoBehaviour {
 		// When this boid is in the list itself, it adds a zero vector but still counts in
 		// separationAmount.
 		for (int f = 0; f < flock.boids.Count; f++) {
-			distance = (Vector2)(transform.position - flock.boids [f].transform.position);
+			distance = transform.position - flock.boids [f].transform.position;
 
 			if (distance.magnitude < separationRange)
 			{
@@ -116,7 +116,7 @@ public class Boid : MonoBehaviour {
 			newForces += separationForce * separationRate; 
 		}
 
-		distance = (Vector2)transform.position;
+		distance = transform.position;
 		// Within 17 units of the origin the boid is pushed outward with strength 2·d·(17−d).
 		if (transform.position.magnitude < avoidPlanetRange)
 		{

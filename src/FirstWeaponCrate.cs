@@ -7,7 +7,7 @@ public class FirstWeaponCrate : MonoBehaviour
 	void Start()
 	{
 		// Launched outward from the origin at speed.
-		GetComponent<Rigidbody2D> ().velocity = (Vector2)transform.position.normalized * speed;
+		GetComponent<Rigidbody2D> ().velocity = transform.position.normalized * speed;
 	}
 	
 

@@ -53,7 +53,7 @@ public class FlockingManager : MonoBehaviour
 
 		for (int f = 0; f < flocks.Length; f++)
 		{
-			distance = (Vector2)(flocks[f].transform.position - boid.transform.position);
+			distance = flocks[f].transform.position - boid.transform.position;
 
 			if (distance.magnitude < leastDistance)
 			{

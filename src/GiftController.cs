@@ -94,7 +94,7 @@ public class GiftController : MonoBehaviour
 
         state.giftNumber++;
         nextGift = DateTime.Now.AddMinutes(timeForNext);
-        if(debugMode) Debug.Log("Next gift @ " + (nextGift).ToString());
+        if(debugMode) Debug.Log("Next gift @ " + nextGift.ToString());
         // Saves at once so a restart cannot give the same gift again.
         Save();
     }

@@ -23,8 +23,7 @@ public class MenuWeaponsLoader : MonoBehaviour {
 		list = new List<LayoutElement>();
 		for (int i = 0; i < ObjectsDB.instance.weapons.Length; i++) 
 		{
-			GameObject temp = Instantiate(templatePrefab) as GameObject;
-			WeaponTemplate wt = temp.GetComponent<WeaponTemplate>() as WeaponTemplate;
+			WeaponTemplate wt = Instantiate(templatePrefab).GetComponent<WeaponTemplate>();
 			wt.transform.SetParent(transform);
 			wt.transform.localScale = Vector3.one;
 			wt.Initiate(ObjectsDB.instance.weapons[i], this);

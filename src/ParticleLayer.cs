@@ -9,7 +9,7 @@ public class ParticleLayer : MonoBehaviour {
 	{
 		// Places the particle renderer in a named sorting layer and order, so it draws among the
 		// sprites.
-		Renderer r = GetComponent<ParticleSystem>().GetComponent<Renderer>() as Renderer;
+		Renderer r = GetComponent<ParticleSystem>().GetComponent<Renderer>();
 		r.sortingLayerName = layerName;
 		r.sortingOrder = layerID;
 	}

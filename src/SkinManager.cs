@@ -54,7 +54,7 @@ public class SkinManager : MonoBehaviour
         currentSkin.eulerAngles = skinEulerAngles;
         currentSkin.parent = player.body;
         // Reparenting can change the scale, so it is reset to 1.
-        currentSkin.localScale = new Vector3(1, 1, 1);
+        currentSkin.localScale = Vector3.one;
         // The new prefab must carry SkinInfo, or this throws.
         Overseer.overseer.player.controller.playerCog = currentSkin.GetComponent<SkinInfo>().playerCog;
         Overseer.overseer.player.GetComponent<FlashingSprites>().UpdateSprites();
