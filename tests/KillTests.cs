@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Jobs 9 (hits and kills), 10 (pickups), 11 (death), and the rules they rest on.
+// Hits and kills, pickups, death, and the rules they rest on.
 public class KillTests : Play
 {
 	const float frame = 1f / 60f;
@@ -17,7 +17,7 @@ public class KillTests : Play
 	}
 
 	// A later game (Play, first crate collected) whose waves send only unarmed kitowiecs, as enemy
-	// fire is another job's subject.
+	// fire is tested elsewhere.
 	void Unarmed(PlayerState saved = null)
 	{
 		Launch(saved ?? new PlayerState { tutorialFinished = true });
@@ -72,7 +72,7 @@ public class KillTests : Play
 
 	static int Events(string e) { return GoogleAnalyticsV3.events.Count(x => x.Contains(e)); }
 
-	// Job 9: two enemies shot in a row; the first hit flashes, the kills pay out and make a streak.
+	// Two enemies shot in a row; the first hit flashes, the kills pay out and make a streak.
 	[Fact]
 	public void ShotEnemiesFlashDieAndScoreAStreak()
 	{
@@ -100,7 +100,7 @@ public class KillTests : Play
 		Assert.Equal(Host.FindAll<EnemyStatus>().Count(s => s.mainEnemyModule), spawned.Count);
 	}
 
-	// Job 10: coins and a coin crate add to the saved 100, a weapon crate swaps the weapon and scores.
+	// Coins and a coin crate add to the saved 100, a weapon crate swaps the weapon and scores.
 	[Fact]
 	public void PickupsPayAndLandedCratesVanish()
 	{
@@ -135,7 +135,7 @@ public class KillTests : Play
 		Assert.True(Until(() => Host.FindAll<Debris>().Count + Host.FindAll<EnemyDebris>().Count + Host.FindAll<DistanceCleaner>().Count == 0, 8));
 	}
 
-	// Job 11: an enemy shot ends a record run; the end panel, the save and the analytics show it.
+	// An enemy shot ends a record run; the end panel, the save and the analytics show it.
 	[Fact]
 	public void ShotShipShowsTheEndPanelAndBanksTheRun()
 	{

@@ -6,8 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 17 (weapons menu), 18 (skins menu), 19 (settings), 20 (saving, in the scenes), 21 (effects),
-// and the rules they rest on.
+// The weapons and skins menus, settings, saving in the scenes, effects, and the rules they rest on.
 public class MenuTests : Play
 {
 	const float frame = 1f / 60f;
