@@ -40,7 +40,7 @@ public class SkinManager : MonoBehaviour
     public void ChangeSkin(SkinID skinID)
     {
         ObjectsDB.instance.ChangeCurrentSkin(skinID);
-        GameObject SkinInstance = ObjectsDB.instance.currentSkinScriptableObject.prefab;
+        GameObject skinPrefab = ObjectsDB.instance.currentSkinScriptableObject.prefab;
         if (currentSkin)
         {
             // The old skin's pose is captured before it is destroyed so the new skin appears in
@@ -49,7 +49,7 @@ public class SkinManager : MonoBehaviour
             skinEulerAngles = currentSkin.transform.eulerAngles;
             GameObject.Destroy(currentSkin.gameObject);
         }
-        currentSkin = Instantiate(SkinInstance).transform;
+        currentSkin = Instantiate(skinPrefab).transform;
         currentSkin.position = skinPosition;
         currentSkin.eulerAngles = skinEulerAngles;
         currentSkin.parent = player.body;
